@@ -156,6 +156,7 @@ public class DogBehaviour : MonoBehaviour {
             switch (collision.gameObject.name)
             {
                 case "mixamorig:RightHand":
+                case "mixamorig:LeftHand":
                     Dog_Health(25f);
                     Hit();
                     break;
@@ -204,11 +205,12 @@ public class DogBehaviour : MonoBehaviour {
     }
 
     /// <summary>
-    /// Death is checked before damage, so the dog dies on the hit after its health reaches zero;
-    /// 100 health takes four hand punches and then a fifth.
+    /// The damage is taken first, so the hit that brings health to zero kills; 100 health takes four
+    /// hand punches.
     /// </summary>
     void Dog_Health(float Damage)
     {
+        health -= Damage;
         if(health <= 0)
         {
             StopAllCoroutines();
@@ -220,7 +222,6 @@ public class DogBehaviour : MonoBehaviour {
         }
         else
         {
-            health -= Damage;
             Anim.Play("getHit");
             AS.PlayOneShot(DogSounds[2]);
         }

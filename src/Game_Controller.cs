@@ -25,6 +25,7 @@ public class Game_Controller : MonoBehaviour
     public Text Lock_Txt;
     private float TotalTime;
     private float LockTime;
+    private float Added_Time;
     private bool Time_Chk;
     public bool Alarm_Chk;
     public bool Lock_Chk;
@@ -506,9 +507,7 @@ public class Game_Controller : MonoBehaviour
         // result screens.
         TotalTime -= Time.deltaTime;
 
-        // The cast truncates toward zero, so values from -0.99 to 0 still read as 0 and time runs
-        // out only below -1.
-        if ((int)TotalTime >= 0)
+        if (TotalTime >= 0)
         {
             GameUI_Texts[3].text = ((int)TotalTime).ToString() + " Secs";
             // Under 20 seconds, every guard present is alerted once, the timer text animates and
@@ -543,7 +542,7 @@ public class Game_Controller : MonoBehaviour
         {
             Debug.Log("Remaining Time" + LockTime);
             LockTime -= Time.deltaTime;
-            if ((int)LockTime >= 0)
+            if (LockTime >= 0)
             {
                 Lock_Txt.text = "Remaining Time : " + ((int)LockTime).ToString();
                 if ((int)LockTime < 20 && !Alarm_Chk)
@@ -635,9 +634,8 @@ public class Game_Controller : MonoBehaviour
     {
         yield return new WaitForSeconds(1f);
         GC_Anim.SetActive(false);
-        // Time shown is the level's Timer minus what remains. Because Continue can raise TotalTime
-        // to 100, this can be smaller than the time actually played.
-        T.text = ((int)(Levels[this.LevelNo].Timer - TotalTime)).ToString() + " Secs";
+        // Time shown is the level's Timer, plus the seconds Continue added, minus what remains.
+        T.text = ((int)(Levels[this.LevelNo].Timer + Added_Time - TotalTime)).ToString() + " Secs";
         // The accuracy shown is a random 70 to 89 percent, not a measured value.
         Acc.text = Random.Range(70, 90).ToString() + "%";
         Lvl_Completed.SetActive(true);
@@ -647,10 +645,6 @@ public class Game_Controller : MonoBehaviour
             AdsManager.Instance.OnGameComplete();
         }
         GameController.Instance.UnlockNextStage();
-        if (this.LevelNo == 14)
-        {
-            PlayerPrefs.SetString("unlockedMissions", "2_1");
-        }
         // Time is frozen after the panel shows; Restart and Menu set timeScale back to 1 before
         // loading.
         Time.timeScale = 0f;
@@ -760,10 +754,9 @@ public class Game_Controller : MonoBehaviour
         ContinueBtns[0].SetActive(false);
         if ((bool)AdsManager.Instance && AdsManager.Instance.hasUnityAds_RewardedVideo())
         {
-            // Active_Continue_btn runs whether or not an ad was available or watched.
             AdsManager.Instance.ShowUnityAds_RewardedVideo(RewardType.addCoins, 100);
+            Active_Continue_btn();
         }
-        Active_Continue_btn();
     }
     public void Cash_Continue_Btn()
     {
@@ -787,11 +780,14 @@ public class Game_Controller : MonoBehaviour
         Msg_Txt.text = "PRESS CONTINUE BUTTON TO RETURN TO GAME";
     }
     /// <summary>
-    /// GO_Chk and Time_Chk stay set, so a later failure in the same run shows no new game over, and
-    /// running out of time does not end the game again.
+    /// The game-over, time-out and alarm flags are cleared, so a later failure or time-out ends the
+    /// game again.
     /// </summary>
     public void Continue()
     {
+        GO_Chk = false;
+        Time_Chk = false;
+        Alarm_Chk = false;
         ContinueBtns[2].SetActive(false);
         Player.GetComponent<Player_BehaviourController>().Return_Back_toLife();
         Cam.SendMessage("ReturnMode");
@@ -804,6 +800,7 @@ public class Game_Controller : MonoBehaviour
         // while 130 stays 130.
         if (TotalTime <= 100f)
         {
+            Added_Time += 100f - TotalTime;
             TotalTime = 100f;
         }
         if (Constants.isSoundOn())

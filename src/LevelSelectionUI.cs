@@ -87,14 +87,13 @@ public class LevelSelectionUI : MonoBehaviour {
         }
         else
         {
-            // The pick is saved even when the check below rejects the level.
-            PlayerPrefs.SetInt("Level", lvlNumb);
             Debug.Log("unlockedStages " + unlockedLevels);
             // Levels count from 1, so a level equal to unlockedLevels is still playable.
             if (lvlNumb > unlockedLevels)
             {
                 return;
             }
+            PlayerPrefs.SetInt("Level", lvlNumb);
             Singleton<GameController>.Instance.SelectedLevel = lvlNumb;
 
             // Clear the first child of every stage's parent before setting the chosen one, so only

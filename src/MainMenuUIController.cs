@@ -29,6 +29,7 @@ public class MainMenuUIController : MonoBehaviour
             // Added on each enable and removed on each disable, so the handler is never registered
             // twice.
             AdsManager.Instance.OnItemPurchased += Purchaseremove_ads;
+            AdsManager.Instance.OnRewardedVideoCallBack += GetCoins;
         }
         UIScreensHandler uiman = FindObjectOfType<UIScreensHandler>();
         if (uiman != null)
@@ -41,6 +42,7 @@ public class MainMenuUIController : MonoBehaviour
         if (AdsManager.Instance)
         {
             AdsManager.Instance.OnItemPurchased -= Purchaseremove_ads;
+            AdsManager.Instance.OnRewardedVideoCallBack -= GetCoins;
         }
     }
     void Start ()
@@ -54,7 +56,7 @@ public class MainMenuUIController : MonoBehaviour
         Time.timeScale = 1;
         SetInitialPrefs();
 
-        currentCoins = PlayerPrefs.GetInt("TotalCoins",0);
+        currentCoins = PlayerPrefs.GetInt("Cash",0);
         coinsText.text = "" + currentCoins;
     }
 
@@ -66,8 +68,8 @@ public class MainMenuUIController : MonoBehaviour
         {
             Btns[0].interactable = false;
         }
-        // Reads the pref stored under the product id, which must hold "1".
-        if (PlayerPrefs.GetString(Constants.SKU_RemoveAdd) == "1")
+        // Purchaseremove_ads stores "true" once ads are removed.
+        if (PlayerPrefs.GetString("RemoveAds") == "true")
         {
             Btns[1].interactable = false;
             Btns[2].interactable = false;
@@ -81,6 +83,11 @@ public class MainMenuUIController : MonoBehaviour
 
     void SetInitialPrefs()
     {
+        // A first run opens mission 1 at its first level.
+        if (!PlayerPrefs.HasKey("unlockedMissions"))
+        {
+            PlayerPrefs.SetString("unlockedMissions", "1_1");
+        }
     }
     public void ButtonClick(string act)
     {
@@ -231,8 +238,25 @@ public class MainMenuUIController : MonoBehaviour
 
     private void WatchVideo()
     {
-        
-        
+        if (AdsManager.Instance && AdsManager.Instance.hasUnityAds_RewardedVideo())
+        {
+            AdsManager.Instance.ShowUnityAds_RewardedVideo(RewardType.addCoins, 100);
+        }
+        else
+        {
+            VideoUnAvailable.SetActive(true);
+        }
+    }
+
+    void GetCoins(RewardVideoResults _result, RewardType _type, int val)
+    {
+        if (_result.Equals(RewardVideoResults.Completed) && _type.Equals(RewardType.addCoins))
+        {
+            PlayerPrefs.SetInt("Cash", PlayerPrefs.GetInt("Cash") + val);
+            currentCoins = PlayerPrefs.GetInt("Cash");
+            coinsText.text = "" + currentCoins;
+            GiveReward();
+        }
     }
 
     public void GiveReward()

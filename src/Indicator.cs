@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class Indicator : MonoBehaviour {
+
+    public List<GameObject> Enemies = new List<GameObject>();
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Moving_Pin : MonoBehaviour {
+
+    public bool False_Lock;
+}
