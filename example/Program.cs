@@ -37,7 +37,7 @@ public static class Program
                 Do(w, line.Trim().Substring(w[0].Length).Trim());
         }
         catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
-        catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException) { Console.WriteLine(e.Message); }
+        catch (Exception e) { Console.WriteLine(e.Message); }
     }
 
     static void Do(string[] w, string rest)

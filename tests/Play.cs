@@ -21,6 +21,7 @@ public abstract class Play
     {
         Engine.Reset();
         Scenes.Register();
+        UnityEngine.Random.InitState(7);
     }
 
     /// <summary>A typed line and the frame after it, as the example runs them.</summary>

@@ -3,6 +3,7 @@
 // does not run here.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine.AI;
 
@@ -46,16 +47,18 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = FrameTime * Time.timeScale;
             time += Time.deltaTime;
-            foreach (Behaviour b in scripts.ToArray())
+            // Scripts made during this frame start on the next one.
+            Behaviour[] running = scripts.ToArray();
+            foreach (Behaviour b in running)
                 if (b is MonoBehaviour m && m.live && !m.started)
                 {
                     m.started = true;
                     Call(m, "Start");
                 }
-            foreach (Behaviour b in scripts.ToArray())
+            foreach (Behaviour b in running)
                 if (b is MonoBehaviour m && m.live && m.started)
                     Call(m, "Update");
-            foreach (Behaviour b in scripts.ToArray())
+            foreach (Behaviour b in running)
                 if (b is NavMeshAgent agent && agent.enabled && agent.gameObject.activeInHierarchy)
                     agent.Move(Time.deltaTime);
             foreach (Coroutine c in coroutines.ToArray())
@@ -198,11 +201,11 @@ namespace UnityEngine
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyTree(original, map);
             copy.name = original.name + "(Clone)";
-            foreach (Object o in map.Values)
-                for (Type t = o.GetType(); o is Component && t != typeof(Component); t = t.BaseType)
+            foreach (Component c in map.Values.OfType<Component>())
+                for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (f.GetValue(o) is Object value && map.TryGetValue(value, out Object mapped))
-                            f.SetValue(o, mapped);
+                        if (f.GetValue(c) is Object value && map.TryGetValue(value, out Object mapped))
+                            f.SetValue(c, mapped);
             return copy;
         }
 
