@@ -42,15 +42,8 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        string playing;
 
-        public bool Play(string animation)
-        {
-            playing = animation;
-            return true;
-        }
-
-        public bool IsPlaying(string name) { return playing == name; }
+        public bool Play(string animation) { return true; }
 
         public AnimationState this[string name]
         {
@@ -65,8 +58,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
+        public void Play() { }
     }
 
     public class Collider : Component

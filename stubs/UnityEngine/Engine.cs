@@ -273,7 +273,6 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float deltaTime { get; internal set; }
-        public static float time { get { return (float)Engine.time; } }
     }
 
     public static class Resources
