@@ -537,7 +537,7 @@ public class Game_Controller : MonoBehaviour
         }
         // While Lk exists, the lock-pick countdown runs alongside the main timer and uses the same
         // Alarm_Chk and Time_Chk flags. Once either timer has raised its alarm or ended the game,
-        // the other does neither.
+        // the other does neither. Lock_Chk keeps a run-out lock-pick clock from ending it again.
         if ((bool)Lk)
         {
             Debug.Log("Remaining Time" + LockTime);
@@ -554,9 +554,9 @@ public class Game_Controller : MonoBehaviour
                     Alarm_Chk = true;
                 }
             }
-            else if (!Time_Chk)
+            else if (!Time_Chk && !Lock_Chk)
             {
-                // Lock_Chk makes the failure panel hide the object named "Lock" when it appears.
+                // Lock_Chk makes the failure panel hide Lock when it appears.
                 Lock_Chk = true;
                 F_Lock.GetComponent<Moving_Pin>().False_Lock = true;
                 Level_GameOver("TIME");
@@ -722,7 +722,7 @@ public class Game_Controller : MonoBehaviour
         }
         if (Lock_Chk)
         {
-            GameObject.Find("Lock").SetActive(false);
+            Lock.SetActive(false);
         }
     }
     public void ResumeBtn()
@@ -780,8 +780,8 @@ public class Game_Controller : MonoBehaviour
         Msg_Txt.text = "PRESS CONTINUE BUTTON TO RETURN TO GAME";
     }
     /// <summary>
-    /// The game-over, time-out and alarm flags are cleared, so a later failure or time-out ends the
-    /// game again.
+    /// The game-over, time-out and alarm flags are cleared, so a later failure or level time-out
+    /// ends the game again.
     /// </summary>
     public void Continue()
     {

@@ -375,7 +375,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G10_LockPickTimeRunsOutAndDoorsOpen()
+    public void G10_LockPickTimeRunsOutOnceAndDoorsOpen()
     {
         Game_Controller gc = Level(3);
         Assert.Equal("Remaining Time : 59", Text("LockTime"));
@@ -389,6 +389,15 @@ public class GameplayTests : Play
         Wait(2f);
         Assert.False(Shown("Lock"));
         Assert.True(Shown("Lvl_Failed"));
+        PlayerPrefs.SetInt("Cash", 500);
+        Do("click Game_Controller Cash_Continue_Btn");
+        Do("click Game_Controller Continue");
+        Wait(2.5f);
+        Assert.False(Shown("Lvl_Failed"));
+        Do("click Game_Controller Level_GameOver CAM");
+        Assert.DoesNotContain("Exception", Log(() => Wait(2f)));
+        Assert.True(Shown("Lvl_Failed"));
+        Assert.Equal("THEIR SECURITY CAMERAS DETECTED YOU!,YOU CAN'T HIDE NOW.", Text("GO_Msg"));
     }
 
     [Fact]
