@@ -7,6 +7,7 @@ using Xunit;
 public class GameplayTests : Play
 {
     const string TimeUp = "YOU CAN'T ESCAPE NOW,THEIR BACKUP IS HERE.";
+    const string CamSeen = "THEIR SECURITY CAMERAS DETECTED YOU!,YOU CAN'T HIDE NOW.";
 
     static void Type(string keys)
     {
@@ -397,7 +398,7 @@ public class GameplayTests : Play
         Do("click Game_Controller Level_GameOver CAM");
         Assert.DoesNotContain("Exception", Log(() => Wait(2f)));
         Assert.True(Shown("Lvl_Failed"));
-        Assert.Equal("THEIR SECURITY CAMERAS DETECTED YOU!,YOU CAN'T HIDE NOW.", Text("GO_Msg"));
+        Assert.Equal(CamSeen, Text("GO_Msg"));
     }
 
     [Fact]
@@ -468,7 +469,7 @@ public class GameplayTests : Play
         Do("click Game_Controller Show_Tip");
         Assert.False(Shown("TipText"));
         Do("enter Move Player");
-        Assert.Equal("THEIR SECURITY CAMERAS DETECTED YOU!,YOU CAN'T HIDE NOW.", Text("GO_Msg"));
+        Assert.Equal(CamSeen, Text("GO_Msg"));
     }
 
     [Fact]
