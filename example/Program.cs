@@ -72,7 +72,7 @@ public static class Program
         return GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
     }
 
-    static GameObject Any(string name)
+    public static GameObject Any(string name)
     {
         return Array.Find(Resources.FindObjectsOfTypeAll<GameObject>(), g => g.name == name) ?? throw new ArgumentException("no object " + name);
     }

@@ -41,7 +41,7 @@ public abstract class Play
         Assert.True(done());
     }
 
-    protected static GameObject Any(string name) { return Array.Find(Resources.FindObjectsOfTypeAll<GameObject>(), g => g.name == name); }
+    protected static GameObject Any(string name) { return Program.Any(name); }
     protected static bool Shown(string name) { return Any(name).activeInHierarchy; }
     protected static string Text(string name) { return Any(name).GetComponent<Text>().text; }
     protected static T Get<T>(string name) { return Any(name).GetComponent<T>(); }
