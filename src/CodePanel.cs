@@ -129,8 +129,8 @@ public class CodePanel : MonoBehaviour {
 
     public void Btn_Press(string S)
     {
-        // Access also blocks typing while a result is shown, since it is set true after a wrong
-        // code until Retry clears it.
+        // Access also blocks typing while a code is checked or a result is shown, since it is set
+        // true from Enter and after a wrong code until Retry clears it.
         if(Screen_Txt.text.ToString().Length < 4 && !Access)
         {
             Screen_Txt.text = Screen_Txt.text + S;
@@ -159,6 +159,8 @@ public class CodePanel : MonoBehaviour {
     {
         if (!Access)
         {
+            // Access stays set while the code is checked, so a second Enter takes no second try.
+            Access = true;
             StartCoroutine(Access_Chk());
             Play_Sounds(2);
         }

@@ -20,6 +20,8 @@ public class ComputerHack : MonoBehaviour {
     int T1_, T2_, T3_, T4_, T5_;
     int Access;
     bool Chk_B1, Chk_B2, Chk_B3, Chk_B4, Chk_B5;
+    // The step each reel has queued, so a stop ends it.
+    IEnumerator T1_Routine, T2_Routine, T3_Routine, T4_Routine, T5_Routine;
     public Button[] Btn;
     public GameObject[] ContinueBtns;
     public GameObject G, O,Tip;
@@ -135,7 +137,7 @@ public class ComputerHack : MonoBehaviour {
         {
             T1[N].text = (T1_S + N).ToString();
         }
-        StartCoroutine(T1_Count());
+        StartCoroutine(T1_Routine = T1_Count());
     }
 
     void T2_Range()
@@ -148,7 +150,7 @@ public class ComputerHack : MonoBehaviour {
         {
             T2[N].text = (T2_S + N).ToString();
         }
-        StartCoroutine(T2_Count());
+        StartCoroutine(T2_Routine = T2_Count());
     }
 
     void T3_Range()
@@ -161,7 +163,7 @@ public class ComputerHack : MonoBehaviour {
         {
             T3[N].text = (T3_S + N).ToString();
         }
-        StartCoroutine(T3_Count());
+        StartCoroutine(T3_Routine = T3_Count());
     }
 
     void T4_Range()
@@ -174,7 +176,7 @@ public class ComputerHack : MonoBehaviour {
         {
             T4[N].text = (T4_S + N).ToString();
         }
-        StartCoroutine(T4_Count());
+        StartCoroutine(T4_Routine = T4_Count());
     }
 
     void T5_Range()
@@ -187,7 +189,7 @@ public class ComputerHack : MonoBehaviour {
         {
             T5[N].text = (T5_S + N).ToString();
         }
-        StartCoroutine(T5_Count());
+        StartCoroutine(T5_Routine = T5_Count());
     }
 
     /// <summary>
@@ -211,7 +213,7 @@ public class ComputerHack : MonoBehaviour {
                     T1[N].text = T;
                 }
             }
-            StartCoroutine(T1_Count());
+            StartCoroutine(T1_Routine = T1_Count());
         }
     }
 
@@ -234,7 +236,7 @@ public class ComputerHack : MonoBehaviour {
                     T2[N].text = T;
                 }
             }
-            StartCoroutine(T2_Count());
+            StartCoroutine(T2_Routine = T2_Count());
         }
     }
 
@@ -255,7 +257,7 @@ public class ComputerHack : MonoBehaviour {
                     T3[N].text = T;
                 }
             }
-            StartCoroutine(T3_Count());
+            StartCoroutine(T3_Routine = T3_Count());
         }
     }
 
@@ -276,7 +278,7 @@ public class ComputerHack : MonoBehaviour {
                     T4[N].text = T;
                 }
             }
-            StartCoroutine(T4_Count());
+            StartCoroutine(T4_Routine = T4_Count());
         }
     }
 
@@ -297,7 +299,7 @@ public class ComputerHack : MonoBehaviour {
                     T5[N].text = T;
                 }
             }
-            StartCoroutine(T5_Count());
+            StartCoroutine(T5_Routine = T5_Count());
         }
     }
 
@@ -310,9 +312,8 @@ public class ComputerHack : MonoBehaviour {
         if (!Chk_B1)
         {
             Chk_B1 = true;
-            // The real stop is the Chk_B1 flag, which makes the queued coroutine end at its next
-            // tick.
-            StopCoroutine(T1_Count());
+            // Stopping the queued step keeps a quick restart to one running reel.
+            StopCoroutine(T1_Routine);
             if (T1_.ToString() == T1[2].text)
             {
                 Btn[0].image.color = new Color(0f, 1f, 0f);
@@ -340,7 +341,7 @@ public class ComputerHack : MonoBehaviour {
         {
             Btn1_T.text = "STOP";
             Chk_B1 = false;
-            StartCoroutine(T1_Count());
+            StartCoroutine(T1_Routine = T1_Count());
 
         }
         Btn_ClickSound();
@@ -351,7 +352,7 @@ public class ComputerHack : MonoBehaviour {
         if (!Chk_B2)
         {
             Chk_B2 = true;
-            StopCoroutine(T2_Count());
+            StopCoroutine(T2_Routine);
             if (T2_.ToString() == T2[2].text)
             {
                 Btn[1].image.color = new Color(0f, 1f, 0f);
@@ -376,7 +377,7 @@ public class ComputerHack : MonoBehaviour {
         {
             Btn2_T.text = "STOP";
             Chk_B2 = false;
-            StartCoroutine(T2_Count());
+            StartCoroutine(T2_Routine = T2_Count());
 
         }
         Btn_ClickSound();
@@ -387,7 +388,7 @@ public class ComputerHack : MonoBehaviour {
         if (!Chk_B3)
         {
             Chk_B3 = true;
-            StopCoroutine(T3_Count());
+            StopCoroutine(T3_Routine);
             if (T3_.ToString() == T3[2].text)
             {
                 Btn[2].image.color = new Color(0f, 1f, 0f);
@@ -412,7 +413,7 @@ public class ComputerHack : MonoBehaviour {
         {
             Btn3_T.text = "STOP";
             Chk_B3 = false;
-            StartCoroutine(T3_Count());
+            StartCoroutine(T3_Routine = T3_Count());
 
         }
         Btn_ClickSound();
@@ -423,7 +424,7 @@ public class ComputerHack : MonoBehaviour {
         if (!Chk_B4)
         {
             Chk_B4 = true;
-            StopCoroutine(T4_Count());
+            StopCoroutine(T4_Routine);
             if (T4_.ToString() == T4[2].text)
             {
                 Btn[3].image.color = new Color(0f, 1f, 0f);
@@ -448,7 +449,7 @@ public class ComputerHack : MonoBehaviour {
         {
             Btn4_T.text = "STOP";
             Chk_B4 = false;
-            StartCoroutine(T4_Count());
+            StartCoroutine(T4_Routine = T4_Count());
 
         }
         Btn_ClickSound();
@@ -459,7 +460,7 @@ public class ComputerHack : MonoBehaviour {
         if (!Chk_B5)
         {
             Chk_B5 = true;
-            StopCoroutine(T5_Count());
+            StopCoroutine(T5_Routine);
             if (T5_.ToString() == T5[2].text)
             {
                 Btn[4].image.color = new Color(0f, 1f, 0f);
@@ -484,7 +485,7 @@ public class ComputerHack : MonoBehaviour {
         {
             Btn5_T.text = "STOP";
             Chk_B5 = false;
-            StartCoroutine(T5_Count());
+            StartCoroutine(T5_Routine = T5_Count());
 
         }
         Btn_ClickSound();

@@ -94,6 +94,7 @@ public class GameplayTests : Play
         Assert.Equal("123", Text("Screen"));
         Assert.Equal(new Color(1f, 0f, 0f), Get<Text>("Enter").color);
         Type(code == "1231" ? "2" : "1");
+        Do("click CodePanel Enter_Pressed");
         EnterCode("");
         Assert.Equal("Access Denied", Text("Screen"));
         Assert.Equal("TRY : 2", Text("Chance"));
@@ -178,6 +179,9 @@ public class GameplayTests : Play
         Assert.Equal("START", Text("ReelBtnText1"));
         Do("click ComputerHack Btn1_Click");
         Assert.Equal("STOP", Text("ReelBtnText1"));
+        string[] reel = Enumerable.Range(0, 5).Select(i => Text("Reel1_" + i)).ToArray();
+        Wait(1.75f);
+        Assert.Equal(reel[0], Text("Reel1_2"));
         for (int r = 1; r <= 5; r++)
         {
             Until(() => Text("Reel" + r + "_2") == Text("Target" + r), 3f);
