@@ -80,7 +80,7 @@ public class Game_Controller : MonoBehaviour
 
     private void Start()
     {
-        if ((bool)AdsManager.Instance)
+        if (AdsManager.Instance)
         {
             AdsManager.Instance.HideBanner();
         }
@@ -186,7 +186,7 @@ public class Game_Controller : MonoBehaviour
         {
             Levels[this.LevelNo].Prisoners.SetActive(true);
         }
-        if (Constants.isMusicOn() && (bool)SoundController.instance)
+        if (Constants.isMusicOn() && SoundController.instance)
         {
             SoundController.instance.PlayInGameMusic();
         }
@@ -538,7 +538,7 @@ public class Game_Controller : MonoBehaviour
         // While Lk exists, the lock-pick countdown runs alongside the main timer and uses the same
         // Alarm_Chk and Time_Chk flags. Once either timer has raised its alarm or ended the game,
         // the other does neither. Lock_Chk keeps a run-out lock-pick clock from ending it again.
-        if ((bool)Lk)
+        if (Lk)
         {
             Debug.Log("Remaining Time" + LockTime);
             LockTime -= Time.deltaTime;
@@ -640,7 +640,7 @@ public class Game_Controller : MonoBehaviour
         Acc.text = Random.Range(70, 90).ToString() + "%";
         Lvl_Completed.SetActive(true);
         print("level completed");
-        if ((bool)AdsManager.Instance)
+        if (AdsManager.Instance)
         {
             AdsManager.Instance.OnGameComplete();
         }
@@ -655,7 +655,7 @@ public class Game_Controller : MonoBehaviour
         Gameplay_Panel.SetActive(false);
         Lvl_Paused.SetActive(true);
         Time.timeScale = 0f;
-        if ((bool)AdsManager.Instance)
+        if (AdsManager.Instance)
         {
             AdsManager.Instance.OnGamePause();
         }
@@ -716,7 +716,7 @@ public class Game_Controller : MonoBehaviour
         }
         Gameplay_Panel.SetActive(false);
         Lvl_Failed.SetActive(true);
-        if ((bool)AdsManager.Instance)
+        if (AdsManager.Instance)
         {
             AdsManager.Instance.OnGameFail();
         }
@@ -735,7 +735,7 @@ public class Game_Controller : MonoBehaviour
     {
         Time.timeScale = 1f;
         SceneManager.LoadScene("GamePlay");
-        if ((bool)AdsManager.Instance)
+        if (AdsManager.Instance)
         {
             AdsManager.Instance.OnReplayButton();
         }
@@ -744,7 +744,7 @@ public class Game_Controller : MonoBehaviour
     {
         Time.timeScale = 1f;
         SceneManager.LoadScene(0);
-        if ((bool)AdsManager.Instance)
+        if (AdsManager.Instance)
         {
             AdsManager.Instance.OnHomeButton();
         }
@@ -752,7 +752,7 @@ public class Game_Controller : MonoBehaviour
     public void Vid_Continue_Btn()
     {
         ContinueBtns[0].SetActive(false);
-        if ((bool)AdsManager.Instance && AdsManager.Instance.hasUnityAds_RewardedVideo())
+        if (AdsManager.Instance && AdsManager.Instance.hasUnityAds_RewardedVideo())
         {
             AdsManager.Instance.ShowUnityAds_RewardedVideo(RewardType.addCoins, 100);
             Active_Continue_btn();
