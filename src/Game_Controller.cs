@@ -110,9 +110,9 @@ public class Game_Controller : MonoBehaviour
         print(Levels[this.LevelNo].Btns_ToTurnOff.Length);
         if (Levels[this.LevelNo].Btns_ToTurnOff.Length != 0)
         {
-            for (int n3 = 0; n3 <= Levels[this.LevelNo].Btns_ToTurnOff.Length - 1; n3++)
+            for (int i = 0; i <= Levels[this.LevelNo].Btns_ToTurnOff.Length - 1; i++)
             {
-                Levels[this.LevelNo].Btns_ToTurnOff[n3].SetActive(false);
+                Levels[this.LevelNo].Btns_ToTurnOff[i].SetActive(false);
             }
         }
         Player.transform.position = Levels[this.LevelNo].PlayerStartPosition.transform.position;
@@ -131,16 +131,16 @@ public class Game_Controller : MonoBehaviour
         {
             // The guard is spawned under the marker's parent and then detached, so it keeps the
             // marker's world pose but is not moved with that parent.
-            GameObject gameObject = Instantiate(Enemy, Levels[this.LevelNo].EnemyPostions[j].transform.parent, false);
-            gameObject.transform.position = Levels[this.LevelNo].EnemyPostions[j].transform.position;
-            gameObject.transform.rotation = Levels[this.LevelNo].EnemyPostions[j].transform.rotation;
-            gameObject.transform.parent = null;
-            gameObject.GetComponent<Enemy_Behaviour>().Enemy_E.SetActive(true);
+            GameObject guard = Instantiate(Enemy, Levels[this.LevelNo].EnemyPostions[j].transform.parent, false);
+            guard.transform.position = Levels[this.LevelNo].EnemyPostions[j].transform.position;
+            guard.transform.rotation = Levels[this.LevelNo].EnemyPostions[j].transform.rotation;
+            guard.transform.parent = null;
+            guard.GetComponent<Enemy_Behaviour>().Enemy_E.SetActive(true);
             // On the third level the first guard starts with Enemy_E turned off, while every other
             // guard has it on.
             if (this.LevelNo == 2 && j == 0)
             {
-                gameObject.GetComponent<Enemy_Behaviour>().Enemy_E.SetActive(false);
+                guard.GetComponent<Enemy_Behaviour>().Enemy_E.SetActive(false);
             }
             // E_Pos is indexed by the same j as EnemyPostions, so each level needs at least as
             // many E_Pos entries as guard markers. An AttackType outside the four strings leaves
@@ -148,38 +148,38 @@ public class Game_Controller : MonoBehaviour
             switch (Levels[this.LevelNo].E_Pos[j].AttackType)
             {
                 case "Unarmed":
-                    gameObject.GetComponent<Enemy_Behaviour>().EnemyType = EnemyCommonBehaviour.State.Unarmed;
+                    guard.GetComponent<Enemy_Behaviour>().EnemyType = EnemyCommonBehaviour.State.Unarmed;
                     break;
                 case "Knife":
-                    gameObject.GetComponent<Enemy_Behaviour>().EnemyType = EnemyCommonBehaviour.State.Knife_Or_Rod;
+                    guard.GetComponent<Enemy_Behaviour>().EnemyType = EnemyCommonBehaviour.State.Knife_Or_Rod;
                     break;
                 case "Pistol":
-                    gameObject.GetComponent<Enemy_Behaviour>().EnemyType = EnemyCommonBehaviour.State.Pistol;
+                    guard.GetComponent<Enemy_Behaviour>().EnemyType = EnemyCommonBehaviour.State.Pistol;
                     break;
                 case "Rifle":
-                    gameObject.GetComponent<Enemy_Behaviour>().EnemyType = EnemyCommonBehaviour.State.Rifle;
+                    guard.GetComponent<Enemy_Behaviour>().EnemyType = EnemyCommonBehaviour.State.Rifle;
                     break;
             }
             bool walk = Levels[this.LevelNo].E_Pos[j].Walk;
             if (!walk)
             {
-                gameObject.GetComponent<Enemy_Behaviour>().StartState = Enemy_Behaviour.Enemy_StartState.Idle;
+                guard.GetComponent<Enemy_Behaviour>().StartState = Enemy_Behaviour.Enemy_StartState.Idle;
             }
-            else if (walk == true)
+            else
             {
-                gameObject.GetComponent<Enemy_Behaviour>().StartState = Enemy_Behaviour.Enemy_StartState.Walk2D;
+                guard.GetComponent<Enemy_Behaviour>().StartState = Enemy_Behaviour.Enemy_StartState.Walk2D;
                 // Walking guards get a fresh destinations array holding the level's Move_Pos
                 // objects in order; an empty Move_Pos gives an empty array.
-                gameObject.GetComponent<Enemy_Behaviour>().Enemy_Destinations = new GameObject[Levels[this.LevelNo].E_Pos[j].Move_Pos.Length];
+                guard.GetComponent<Enemy_Behaviour>().Enemy_Destinations = new GameObject[Levels[this.LevelNo].E_Pos[j].Move_Pos.Length];
                 for (int k = 0; k <= Levels[this.LevelNo].E_Pos[j].Move_Pos.Length - 1; k++)
                 {
-                    gameObject.GetComponent<Enemy_Behaviour>().Enemy_Destinations[k] = Levels[this.LevelNo].E_Pos[j].Move_Pos[k];
+                    guard.GetComponent<Enemy_Behaviour>().Enemy_Destinations[k] = Levels[this.LevelNo].E_Pos[j].Move_Pos[k];
                 }
             }
             // The first E_NotAlert guards by spawn order are flagged First_Enemy; 0 flags none.
             if (j < Levels[this.LevelNo].E_NotAlert)
             {
-                gameObject.GetComponent<Enemy_Behaviour>().First_Enemy = true;
+                guard.GetComponent<Enemy_Behaviour>().First_Enemy = true;
             }
         }
         if (Levels[this.LevelNo].Prisoners != null)
@@ -338,34 +338,32 @@ public class Game_Controller : MonoBehaviour
     /// </summary>
     public void Stop_EnemiesOnLock()
     {
-        GameObject[] array = GameObject.FindGameObjectsWithTag("Enemy");
-        foreach (GameObject gameObject in array)
+        foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
         {
-            gameObject.GetComponent<Animator>().enabled = false;
+            enemy.GetComponent<Animator>().enabled = false;
         }
     }
     public void Active_EnemiesOnLock()
     {
-        GameObject[] array = GameObject.FindGameObjectsWithTag("Enemy");
-        foreach (GameObject gameObject in array)
+        foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
         {
-            gameObject.GetComponent<Animator>().enabled = true;
+            enemy.GetComponent<Animator>().enabled = true;
         }
     }
     public void StealthTip()
     {
-        foreach (GameObject gameObject in Stealth_TImages)
+        foreach (GameObject image in Stealth_TImages)
         {
-            gameObject.SetActive(true);
+            image.SetActive(true);
         }
         StartCoroutine(Stop_StealthTips());
     }
     private IEnumerator Stop_StealthTips()
     {
         yield return new WaitForSeconds(8f);
-        foreach (GameObject gameObject in Stealth_TImages)
+        foreach (GameObject image in Stealth_TImages)
         {
-            gameObject.SetActive(false);
+            image.SetActive(false);
         }
     }
     public void Show_Tip()
@@ -412,42 +410,42 @@ public class Game_Controller : MonoBehaviour
             switch (E_B.Enemy_Attack)
             {
                 case "Punch":
-                    GameObject gameObject = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
-                    gameObject.transform.position += new Vector3(0f, 1f, 0f);
+                    GameObject drop = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
+                    drop.transform.position += new Vector3(0f, 1f, 0f);
                     break;
                 case "BatAttack":
                     if (PlayerPrefs.GetInt("Weapon", 0) >= 1)
                     {
-                        gameObject = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
+                        drop = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
                     }
                     else
                     {
-                        gameObject = Instantiate(Drop_Objs[0], E.transform.position, Quaternion.identity);
+                        drop = Instantiate(Drop_Objs[0], E.transform.position, Quaternion.identity);
                     }
-                    gameObject.transform.position += new Vector3(0f, 1f, 0f);
+                    drop.transform.position += new Vector3(0f, 1f, 0f);
                     break;
                 case "PistolFire":
                     if (PlayerPrefs.GetInt("Weapon", 0) >= 2)
                     {
-                        gameObject = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
+                        drop = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
                     }
                     else
                     {
                         // The pistol drop is turned 90 degrees about Z, unlike the other drops.
-                        gameObject = Instantiate(Drop_Objs[1], E.transform.position, Quaternion.Euler(0f, 0f, 90f));
+                        drop = Instantiate(Drop_Objs[1], E.transform.position, Quaternion.Euler(0f, 0f, 90f));
                     }
-                    gameObject.transform.position += new Vector3(0f, 1f, 0f);
+                    drop.transform.position += new Vector3(0f, 1f, 0f);
                     break;
                 case "RifleFire":
                     if (PlayerPrefs.GetInt("Weapon", 0) >= 3)
                     {
-                        gameObject = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
+                        drop = Instantiate(Drop_Objs[4], E.transform.position, Quaternion.identity);
                     }
                     else
                     {
-                        gameObject = Instantiate(Drop_Objs[2], E.transform.position, Quaternion.identity);
+                        drop = Instantiate(Drop_Objs[2], E.transform.position, Quaternion.identity);
                     }
-                    gameObject.transform.position += new Vector3(0f, 1f, 0f);
+                    drop.transform.position += new Vector3(0f, 1f, 0f);
                     break;
             }
         }
@@ -686,10 +684,9 @@ public class Game_Controller : MonoBehaviour
                 gameObject.GetComponent<AudioSource>().enabled = false;
             }
         }
-        GameObject[] gO_Img = GO_Img;
-        foreach (var gO in gO_Img)
+        foreach (GameObject image in GO_Img)
         {
-            gO.SetActive(true);
+            image.SetActive(true);
         }
         if (Constants.isSoundOn())
         {
@@ -705,10 +702,9 @@ public class Game_Controller : MonoBehaviour
     private IEnumerator Call_Lvl_Gpanel()
     {
         yield return new WaitForSeconds(2f);
-        GameObject[] gO_Img = GO_Img;
-        foreach (var gameObject in gO_Img)
+        foreach (GameObject image in GO_Img)
         {
-            gameObject.SetActive(true);
+            image.SetActive(true);
         }
         if (Constants.isSoundOn())
         {
