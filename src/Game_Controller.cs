@@ -679,10 +679,6 @@ public class Game_Controller : MonoBehaviour
             {
                 gameObject.GetComponent<AudioSource>().enabled = false;
             }
-            if (Constants.isSoundOn())
-            {
-                gameObject.GetComponent<AudioSource>().enabled = false;
-            }
         }
         foreach (GameObject image in GO_Img)
         {
