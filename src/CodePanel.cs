@@ -17,7 +17,7 @@ public class CodePanel : MonoBehaviour {
     public GameObject Player;
     public bool False_Code;
     bool Access;
-    int N;
+    int Tries;
     AudioSource Audio;
     public AudioClip[] Panel_Sounds;
     // Use this for initialization
@@ -113,10 +113,9 @@ public class CodePanel : MonoBehaviour {
    
     public void Open_Panel()
     {
-        // N counts remaining tries; it drops by one per wrong code and zero triggers the intruder
-        // alert.
-        N = 3;
-        Chance_Txt.text = "TRY : " + N;
+        // Tries drops by one per wrong code, and zero triggers the intruder alert.
+        Tries = 3;
+        Chance_Txt.text = "TRY : " + Tries;
         Screen_Txt.text = string.Empty;
         Screen_Txt.color = new Color(1f, 0f, 0f);
         Enter_Txt.color = new Color(1f, 0f, 0f);
@@ -131,11 +130,11 @@ public class CodePanel : MonoBehaviour {
     {
         // Access also blocks typing while a code is checked or a result is shown, since it is set
         // true from Enter and after a wrong code until Retry clears it.
-        if(Screen_Txt.text.ToString().Length < 4 && !Access)
+        if(Screen_Txt.text.Length < 4 && !Access)
         {
             Screen_Txt.text = Screen_Txt.text + S;
             Play_Sounds(0);
-            if (Screen_Txt.text.ToString().Length == 4)
+            if (Screen_Txt.text.Length == 4)
             {
                 Enter_Txt.color = new Color(0f, 1f, 0f);
                 Play_Sounds(1);
@@ -144,7 +143,7 @@ public class CodePanel : MonoBehaviour {
     }
     public void Back_Pressed()
     {
-        string S = Screen_Txt.text.ToString();
+        string S = Screen_Txt.text;
         if (S.Length > 0 && !Access)
         {
             // Removing a character always drops below four, so Enter goes back to red.
@@ -190,9 +189,9 @@ public class CodePanel : MonoBehaviour {
         }
         else
         {
-            N--;
-            Chance_Txt.text = "TRY : " + N;
-            if (N > 0)
+            Tries--;
+            Chance_Txt.text = "TRY : " + Tries;
+            if (Tries > 0)
             {
                 Screen_Txt.text = "Access Denied";
                 StartCoroutine(Retry());
