@@ -13,11 +13,10 @@ public class ComputerHack : MonoBehaviour {
     public Text T1_C, T2_C, T3_C, T4_C, T5_C;
     public Text Msg, Btn1_T, Btn2_T, Btn3_T, Btn4_T, Btn5_T;
     /// <summary>
-    /// For each reel, _S is the lowest shown number, _E is _S + 5 as the exclusive upper bound, and
-    /// the bare field is the target.
+    /// For each reel, _S is the lowest shown number and _E is _S + 5 as the exclusive upper bound.
     /// </summary>
     int T1_S, T1_E, T2_S, T2_E, T3_S, T3_E, T4_S, T4_E, T5_S, T5_E;
-    int T1_, T2_, T3_, T4_, T5_;
+    int T1_Target, T2_Target, T3_Target, T4_Target, T5_Target;
     int Access;
     bool Chk_B1, Chk_B2, Chk_B3, Chk_B4, Chk_B5;
     // The step each reel has queued, so a stop ends it.
@@ -129,8 +128,8 @@ public class ComputerHack : MonoBehaviour {
     {
         T1_S = UnityEngine.Random.Range(0, 1000);
         T1_E = T1_S + 5;
-        T1_ = UnityEngine.Random.Range(T1_S, T1_E);
-        T1_C.text = T1_.ToString();
+        T1_Target = UnityEngine.Random.Range(T1_S, T1_E);
+        T1_C.text = T1_Target.ToString();
         // The five labels must exist; the loops and the middle-slot check assume exactly indexes 0
         // to 4.
         for (int N = 0; N <= 4; N++)
@@ -144,8 +143,8 @@ public class ComputerHack : MonoBehaviour {
     {
         T2_S = UnityEngine.Random.Range(0, 1000);
         T2_E = T2_S + 5;
-        T2_ = UnityEngine.Random.Range(T2_S, T2_E);
-        T2_C.text = T2_.ToString();
+        T2_Target = UnityEngine.Random.Range(T2_S, T2_E);
+        T2_C.text = T2_Target.ToString();
         for (int N = 0; N <= 4; N++)
         {
             T2[N].text = (T2_S + N).ToString();
@@ -157,8 +156,8 @@ public class ComputerHack : MonoBehaviour {
     {
         T3_S = UnityEngine.Random.Range(0, 1000);
         T3_E = T3_S + 5;
-        T3_ = UnityEngine.Random.Range(T3_S, T3_E);
-        T3_C.text = T3_.ToString();
+        T3_Target = UnityEngine.Random.Range(T3_S, T3_E);
+        T3_C.text = T3_Target.ToString();
         for (int N = 0; N <= 4; N++)
         {
             T3[N].text = (T3_S + N).ToString();
@@ -170,8 +169,8 @@ public class ComputerHack : MonoBehaviour {
     {
         T4_S = UnityEngine.Random.Range(0, 1000);
         T4_E = T4_S + 5;
-        T4_ = UnityEngine.Random.Range(T4_S, T4_E);
-        T4_C.text = T4_.ToString();
+        T4_Target = UnityEngine.Random.Range(T4_S, T4_E);
+        T4_C.text = T4_Target.ToString();
         for (int N = 0; N <= 4; N++)
         {
             T4[N].text = (T4_S + N).ToString();
@@ -183,8 +182,8 @@ public class ComputerHack : MonoBehaviour {
     {
         T5_S = UnityEngine.Random.Range(0, 1000);
         T5_E = T5_S + 5;
-        T5_ = UnityEngine.Random.Range(T5_S, T5_E);
-        T5_C.text = T5_.ToString();
+        T5_Target = UnityEngine.Random.Range(T5_S, T5_E);
+        T5_C.text = T5_Target.ToString();
         for (int N = 0; N <= 4; N++)
         {
             T5[N].text = (T5_S + N).ToString();
@@ -314,7 +313,7 @@ public class ComputerHack : MonoBehaviour {
             Chk_B1 = true;
             // Stopping the queued step keeps a quick restart to one running reel.
             StopCoroutine(T1_Routine);
-            if (T1_.ToString() == T1[2].text)
+            if (T1_Target.ToString() == T1[2].text)
             {
                 Btn[0].image.color = new Color(0f, 1f, 0f);
                 // A hit reel is made non-interactable so it cannot be restarted and counted twice
@@ -353,7 +352,7 @@ public class ComputerHack : MonoBehaviour {
         {
             Chk_B2 = true;
             StopCoroutine(T2_Routine);
-            if (T2_.ToString() == T2[2].text)
+            if (T2_Target.ToString() == T2[2].text)
             {
                 Btn[1].image.color = new Color(0f, 1f, 0f);
                 Btn[1].interactable = false;
@@ -389,7 +388,7 @@ public class ComputerHack : MonoBehaviour {
         {
             Chk_B3 = true;
             StopCoroutine(T3_Routine);
-            if (T3_.ToString() == T3[2].text)
+            if (T3_Target.ToString() == T3[2].text)
             {
                 Btn[2].image.color = new Color(0f, 1f, 0f);
                 Btn[2].interactable = false;
@@ -425,7 +424,7 @@ public class ComputerHack : MonoBehaviour {
         {
             Chk_B4 = true;
             StopCoroutine(T4_Routine);
-            if (T4_.ToString() == T4[2].text)
+            if (T4_Target.ToString() == T4[2].text)
             {
                 Btn[3].image.color = new Color(0f, 1f, 0f);
                 Btn[3].interactable = false;
@@ -461,7 +460,7 @@ public class ComputerHack : MonoBehaviour {
         {
             Chk_B5 = true;
             StopCoroutine(T5_Routine);
-            if (T5_.ToString() == T5[2].text)
+            if (T5_Target.ToString() == T5[2].text)
             {
                 Btn[4].image.color = new Color(0f, 1f, 0f);
                 Btn[4].interactable = false;
