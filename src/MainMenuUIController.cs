@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using UnityEngine.Analytics;
 
 
 public class MainMenuUIController : MonoBehaviour

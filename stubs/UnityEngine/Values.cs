@@ -113,9 +113,3 @@ namespace UnityEngine
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
 }
-
-namespace UnityEngine.Analytics
-{
-    /// <summary>Only here so that a script's using of this namespace compiles.</summary>
-    public static class AnalyticsEvent { }
-}
