@@ -23,7 +23,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G1_LevelStartsWithPlayerGuardsLockTimerAndTexts()
+    public void LevelStartsWithPlayerGuardsLockTimerAndTexts()
     {
         Game_Controller gc = Level(1);
         Assert.Equal(0, gc.LevelNo);
@@ -51,7 +51,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G1_MissionTwoLevelsComeAfterMissionOnesWithLaterButtons()
+    public void MissionTwoLevelsComeAfterMissionOnesWithLaterButtons()
     {
         PlayerPrefs.SetInt("WeaponPicked", 1);
         Game_Controller gc = Level(1, 2);
@@ -64,7 +64,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G2_TimerAlarmsUnderTwentySecondsAndEndsTheGameAtZero()
+    public void TimerAlarmsUnderTwentySecondsAndEndsTheGameAtZero()
     {
         Game_Controller gc = Level(1);
         Enemy_Behaviour[] guards = Guards();
@@ -81,7 +81,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G3_KeypadTakesFourKeysAndOpensOnTheRightCode()
+    public void KeypadTakesFourKeysAndOpensOnTheRightCode()
     {
         Game_Controller gc = Level(1);
         Do("click Game_Controller Get_Codes");
@@ -110,7 +110,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G3_ThirdWrongCodeEndsTheGameAndReopeningGivesThreeTries()
+    public void ThirdWrongCodeEndsTheGameAndReopeningGivesThreeTries()
     {
         Game_Controller gc = Level(1);
         gc.PassCode = 1234;
@@ -133,7 +133,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G3_G5_CoinsSkipEitherPuzzleOnlyWithFiveHundred()
+    public void CoinsSkipEitherPuzzleOnlyWithFiveHundred()
     {
         Game_Controller gc = Level(1);
         PlayerPrefs.SetInt("Cash", 499);
@@ -155,7 +155,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G4_ThreeCodesShowOneOfThemThePassCode()
+    public void ThreeCodesShowOneOfThemThePassCode()
     {
         Game_Controller gc = Level(1);
         Do("click Game_Controller Get_Codes");
@@ -168,7 +168,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G5_LaptopIsHackedByFiveStopsOnTheMiddleSlot()
+    public void LaptopIsHackedByFiveStopsOnTheMiddleSlot()
     {
         Game_Controller gc = Level(2);
         Do("open ComputerHack");
@@ -197,7 +197,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G6_SolvedLockPlacesTheNextAndFreezesGuardsWhileAtALock()
+    public void SolvedLockPlacesTheNextAndFreezesGuardsWhileAtALock()
     {
         Game_Controller gc = Level(1);
         Do("click Game_Controller Player_Lock_Rot P");
@@ -221,7 +221,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G6_ThirdLockAndUpperLevelsKeepTheLockHeight()
+    public void ThirdLockAndUpperLevelsKeepTheLockHeight()
     {
         Game_Controller gc = Level(13);
         Assert.Equal(new Vector3(360f, 1.5f, -8f), Any("LockPickUp").transform.position);
@@ -235,7 +235,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G6_NoNextLockCompletesAtOnceWhenTheGuardsAreDown()
+    public void NoNextLockCompletesAtOnceWhenTheGuardsAreDown()
     {
         Game_Controller gc = Level(5);
         gc.Enemies_Killed = true;
@@ -247,7 +247,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G7_KillingTheLastGuardCompletesTheLevelAndOpensTheNext()
+    public void KillingTheLastGuardCompletesTheLevelAndOpensTheNext()
     {
         Level(4);
         Enemy_Behaviour rifleman = Guards()[0];
@@ -269,7 +269,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G7_OwnedWeaponDropsCashAndReplayUnlocksNothing()
+    public void OwnedWeaponDropsCashAndReplayUnlocksNothing()
     {
         PlayerPrefs.SetInt("Weapon", 1);
         Level(2, 1, "1_3");
@@ -284,7 +284,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G7_MissionOnesLastLevelOpensMissionTwoOnce()
+    public void MissionOnesLastLevelOpensMissionTwoOnce()
     {
         Level(15);
         for (int replay = 0; replay < 2; replay++)
@@ -299,7 +299,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G7_CompleteTimeCountsTheSecondsContinueAdded()
+    public void CompleteTimeCountsTheSecondsContinueAdded()
     {
         Level(4);
         Wait(170f);
@@ -312,7 +312,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G8_PauseResumeRestartAndMenu()
+    public void PauseResumeRestartAndMenu()
     {
         Game_Controller gc = Level(1);
         Do("click Game_Controller Level_Paused");
@@ -335,7 +335,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G9_ContinueRevivesAndALaterFailureOrTimeOutEndsTheGameAgain()
+    public void ContinueRevivesAndALaterFailureOrTimeOutEndsTheGameAgain()
     {
         Game_Controller gc = Level(1);
         Do("click Dog Active_Jaw");
@@ -367,7 +367,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G9_VideoContinueOnlyWithAShownVideo()
+    public void VideoContinueOnlyWithAShownVideo()
     {
         Level(1);
         Do("click Game_Controller Level_GameOver CAM");
@@ -380,7 +380,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G10_LockPickTimeRunsOutOnceAndDoorsOpen()
+    public void LockPickTimeRunsOutOnceAndDoorsOpen()
     {
         Game_Controller gc = Level(3);
         Assert.Equal("Remaining Time : 59", Text("LockTime"));
@@ -406,7 +406,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G11_GuardDogPatrolsChasesBitesAndDiesOfFourHits()
+    public void GuardDogPatrolsChasesBitesAndDiesOfFourHits()
     {
         Game_Controller gc = Level(1);
         GameObject dog = Any("Dog");
@@ -425,7 +425,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G11_BitesDownToZeroEndTheGame()
+    public void BitesDownToZeroEndTheGame()
     {
         Game_Controller gc = Level(1);
         for (int bite = 0; bite < 10; bite++)
@@ -438,7 +438,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G12_NamedDoorsOpenOnTheirLevels()
+    public void NamedDoorsOpenOnTheirLevels()
     {
         Level(3, 2);
         Wait(1.6f);
@@ -450,7 +450,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void G13_TipsMessagesCruisersAndCameras()
+    public void TipsMessagesCruisersAndCameras()
     {
         Game_Controller gc = Level(1);
         foreach (string call in new[] { "Show_Tip", "StealthTip", "Cash_Picked", "Call_Animation", "Alert_AllCrusiers" })
@@ -477,7 +477,7 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void S1_SoundAndMusicPlayByDefaultAndNotWhenOff()
+    public void SoundAndMusicPlayByDefaultAndNotWhenOff()
     {
         for (int off = 0; off < 2; off++)
         {

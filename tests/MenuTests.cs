@@ -12,7 +12,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M1_MenuShowsCashTurnsOffBoughtButtonsAndStoresFirstProgress()
+    public void MenuShowsCashTurnsOffBoughtButtonsAndStoresFirstProgress()
     {
         PlayerPrefs.SetInt("Cash", 250);
         PlayerPrefs.SetString("All_Levels", "Open");
@@ -25,7 +25,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M1_LaterRunKeepsProgressAndUnboughtButtons()
+    public void LaterRunKeepsProgressAndUnboughtButtons()
     {
         PlayerPrefs.SetString("unlockedMissions", "1_4");
         Menu();
@@ -34,7 +34,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M2_MenuButtonsOpenTheirScreensWithAClick()
+    public void MenuButtonsOpenTheirScreensWithAClick()
     {
         Menu();
         foreach (var (act, screen) in new[] { ("Play", "MissionSelection"), ("StoreInApp", "Store"), ("Settings", "Settings"), ("WatchVideoOk", "MainMenu"), ("Exit", "Exit") })
@@ -60,7 +60,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M3_RewardedVideoAddsCoinsOnlyWhenReadyAndOnlyWhileTheMenuIsUp()
+    public void RewardedVideoAddsCoinsOnlyWhenReadyAndOnlyWhileTheMenuIsUp()
     {
         PlayerPrefs.SetInt("Cash", 50);
         Menu();
@@ -77,7 +77,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M4_RateMoreGamesBonusAndRemoveAdsPurchase()
+    public void RateMoreGamesBonusAndRemoveAdsPurchase()
     {
         Menu();
         Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=" + Application.identifier, Log(() => Do("click MainMenu ratePressed")));
@@ -95,7 +95,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M5_MissionTwoIsRefusedUntilUnlocked()
+    public void MissionTwoIsRefusedUntilUnlocked()
     {
         Menu();
         Do("click GameController MissionClicked 2");
@@ -113,7 +113,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void L1_LockCoversHideForOpenLevelsAndAllForAnEarlierMission()
+    public void LockCoversHideForOpenLevelsAndAllForAnEarlierMission()
     {
         PlayerPrefs.SetString("unlockedMissions", "1_3");
         Menu();
@@ -126,7 +126,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void L2_OpenLevelIsPickedAndALockedOneLeavesThePickAlone()
+    public void OpenLevelIsPickedAndALockedOneLeavesThePickAlone()
     {
         PlayerPrefs.SetString("unlockedMissions", "1_3");
         Menu();
@@ -144,7 +144,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void L2_MissionTwoAsksElevenKillsAndHasTenLevels()
+    public void MissionTwoAsksElevenKillsAndHasTenLevels()
     {
         PlayerPrefs.SetString("unlockedMissions", "2_3");
         Menu();
@@ -158,7 +158,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void L3_BackStoreAndStartTheLevel()
+    public void BackStoreAndStartTheLevel()
     {
         PlayerPrefs.SetString("unlockedMissions", "1_3");
         Menu();
